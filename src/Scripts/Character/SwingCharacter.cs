@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+[System.Serializable]
+public class SwingCharacter : Character{
+	public GameObject characterPrefab;
+}

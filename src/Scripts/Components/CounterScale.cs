@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class CounterScale : MonoBehaviour {
+
+	private float xNewScale;
+	private float yNewScale;
+	private bool counterScale;
+	public float xFinalScale = 1f;
+	public float yFinalScale = 1f;
+		
+	// Use this for initialization
+	void Start () {
+		if(transform.parent != null){
+			counterScale = true;
+		}
+		
+		if(counterScale){
+			xNewScale = transform.parent.transform.localScale.y;
+			yNewScale = transform.parent.transform.localScale.x;
+			transform.localScale = new Vector3(xNewScale * 1f / xNewScale, yNewScale * 1f / yNewScale, 0f);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
