@@ -1,0 +1,44 @@
+// Plays one game as the host would: the flow resets and plays it, three swings land or hit, then it revives.
+using UnityEngine;
+
+public static class Program {
+	static Scene scene;
+
+	public static void Main() {
+		scene = new Scene();
+		new GameObject("GameReport").AddComponent<GameReport>().scene = scene;
+		scene.flow.reset(scene.character);
+		scene.flow.play();
+		SwingFromTheEdge();
+		scene.PickUpCoin();
+		scene.Land(0f);
+		SwingFromTheEdge();
+		scene.Land(0.7f);
+		SwingFromTheEdge();
+		scene.HitSide();
+		Engine.Run(1f);
+		scene.flow.revive();
+		Engine.Run(0.5f);
+	}
+
+	static void SwingFromTheEdge() {
+		scene.RunUntil(GameManager.GameState.WALKING);
+		Engine.Run(0.5f);
+		scene.Tap();
+	}
+}
+
+// Prints the game's state, score, coins and high score on each change.
+public class GameReport : MonoBehaviour {
+	public Scene scene;
+	private string lastReport;
+
+	void Update() {
+		string report = (scene.flow.gameOver ? "GAME OVER" : scene.game.gameState.ToString()) + "  score " + scene.flow.getScore()
+			+ "  coins " + SaveGameSystem.instance.getCoins() + "  high score " + SaveGameSystem.instance.getHighScore();
+		if (report != lastReport) {
+			Debug.Log(Time.time.ToString("0.00") + "s  " + report);
+		}
+		lastReport = report;
+	}
+}
