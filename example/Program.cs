@@ -1,4 +1,4 @@
-// Plays one game as the host would: the flow resets and plays it, three swings land or hit, then it revives.
+// Plays one game as its host would, then revives it.
 using UnityEngine;
 
 public static class Program {
@@ -28,7 +28,7 @@ public static class Program {
 	}
 }
 
-// Prints the game's state, score, coins and high score on each change.
+// Prints the game's state, score, coins and high score, and where the next platform and coin are, on each change.
 public class GameReport : MonoBehaviour {
 	public Scene scene;
 	private string lastReport;
@@ -36,6 +36,9 @@ public class GameReport : MonoBehaviour {
 	void Update() {
 		string report = (scene.flow.gameOver ? "GAME OVER" : scene.game.gameState.ToString()) + "  score " + scene.flow.getScore()
 			+ "  coins " + SaveGameSystem.instance.getCoins() + "  high score " + SaveGameSystem.instance.getHighScore();
+		if (scene.game.gameState == GameManager.GameState.WALKING) {
+			report += "  next platform at " + scene.platforms.LastPlatform.transform.position + ", coin at " + scene.platforms.coin.transform.position;
+		}
 		if (report != lastReport) {
 			Debug.Log(Time.time.ToString("0.00") + "s  " + report);
 		}

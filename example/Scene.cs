@@ -70,7 +70,7 @@ public class Scene {
 
 		deathCollider = new GameObject("DeathCollider");
 		deathCollider.transform.position = new Vector3(0, -10, 0);
-		deathCollider.AddComponent<BoxCollider2D>().size = new Vector2(1000, 1);
+		deathCollider.AddComponent<BoxCollider2D>();
 		deathCollider.AddComponent<DeathCollider>();
 
 		character = new SwingCharacter { characterPrefab = new GameObject("CharacterArt") };
@@ -107,7 +107,7 @@ public class Scene {
 		return target.position + new Vector3(-target.localScale.x, target.localScale.y, 0) * 0.5f;
 	}
 
-	// on the next platform's top, offset from its centre, with both feet
+	// both feet on the next platform's top
 	public void Land(float offset) {
 		Vector3 feet = Corner() + new Vector3(platforms.LastPlatform.transform.localScale.x / 2 + offset, 0, 0);
 		player.transform.position = feet;

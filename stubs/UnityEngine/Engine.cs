@@ -48,12 +48,12 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Behaviours() {
-			return scene.ToList().SelectMany(o => o.components.ToList()).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+			return scene.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 		}
 
 		internal static void Call(Component target, string method, params object[] args) {
 			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : args, null);
+			if (m != null) m.Invoke(target, m.GetParameters().Length == 0 ? null : args);
 		}
 
 		internal static void Schedule(MonoBehaviour owner, string name, float delay, float rate, System.Action action) {
