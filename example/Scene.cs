@@ -101,22 +101,21 @@ public class Scene {
 		target.SendMessage("OnCollisionEnter2D", new Collision2D { collider = player.GetComponent<Collider2D>(), contacts = contacts });
 	}
 
-	// the next platform's top-left corner
-	Vector3 Corner() {
-		Transform target = platforms.LastPlatform.transform;
-		return target.position + new Vector3(-target.localScale.x, target.localScale.y, 0) * 0.5f;
+	// the point at fractions of the next platform's width and height
+	Vector3 OnTarget(float xFraction, float yFraction) {
+		return platforms.LastPlatform.GetComponent<Platform>().GetPlayerPosition(xFraction, yFraction);
 	}
 
 	// both feet on the next platform's top
 	public void Land(float offset) {
-		Vector3 feet = Corner() + new Vector3(platforms.LastPlatform.transform.localScale.x / 2 + offset, 0, 0);
+		Vector3 feet = OnTarget(0.5f, 1) + new Vector3(offset, 0, 0);
 		player.transform.position = feet;
 		Touch(platforms.LastPlatform, Contact(feet.x - 0.2f, feet.y, 0, 1), Contact(feet.x + 0.2f, feet.y, 0, 1));
 	}
 
 	// into the next platform's left side
 	public void HitSide() {
-		Vector3 corner = Corner();
+		Vector3 corner = OnTarget(0, 1);
 		player.transform.position = corner + new Vector3(-0.2f, -1, 0);
 		Touch(platforms.LastPlatform, Contact(corner.x, corner.y - 1, -1, 0), Contact(corner.x, corner.y - 0.6f, -1, 0));
 	}
