@@ -135,12 +135,12 @@ public class GameTests {
 		player.position = new Vector3(5, 3, 0);
 		camera.followX = true;
 		camera.smoothTimeX = camera.smoothTimeY = 0.1f;
-		camera.offset = new Vector2(0.01f, 0);
+		camera.offset = new Vector2(0.01f, 1);
 		Engine.Frame();
 		Assert.InRange(X(camera), 0.1f, 4.9f);
 		Engine.Run(3f);
-		Assert.InRange(X(camera), 5.01f, 5.5f);
-		Assert.Equal(3f, camera.transform.position.y, 2);
+		Assert.Equal(5.01f, X(camera), 2);
+		Assert.Equal(4f, camera.transform.position.y, 2);
 		float reached = X(camera);
 		camera.followOneDirection = true;
 		camera.followDirection = CameraFollow.FollowDirection.RIGHT;
@@ -182,7 +182,7 @@ public class GameTests {
 		child.parent = parent;
 		child.gameObject.AddComponent<CounterScale>();
 		Engine.Frame();
-		Assert.Equal((1f, 1f), (child.localScale.x, child.localScale.y));
+		Assert.Equal(new Vector3(0.5f, 0.25f, 1), child.localScale);
 	}
 
 	[Theory, InlineData(1.1f, 0f, 0f, 1.5f, DEAD), InlineData(-1f, -0.5f, -1f, -0.9f, WAITING)]
@@ -206,6 +206,9 @@ public class GameTests {
 		s.game.playing = false;
 		s.Land(0f);
 		Assert.Equal((SWINGING, 0), (s.game.gameState, s.flow.getScore()));
+		s.game.playing = true;
+		s.Touch(s.platforms.LastPlatform, Scene.Contact(4, -0.5f, 0, 1));
+		Assert.Equal(WAITING, s.game.gameState);
 	}
 
 	[Fact]

@@ -44,12 +44,12 @@ public class CameraFollow : MonoBehaviour {
 		} else {
 			//follow x-axis
 			if(followX){
-				newPosX = Mathf.SmoothDamp(transform.position.x, player.transform.position.x, ref velocity.x, smoothTimeX);
-				transform.position = new Vector3(newPosX + offset.x, transform.position.y + offset.y, transform.position.z);
+				newPosX = Mathf.SmoothDamp(transform.position.x, player.transform.position.x + offset.x, ref velocity.x, smoothTimeX);
+				transform.position = new Vector3(newPosX, transform.position.y, transform.position.z);
 			}
 			if(followY){
-				newPosY = Mathf.SmoothDamp(transform.position.y, player.transform.position.y, ref velocity.y, smoothTimeY);
-				transform.position = new Vector3(transform.position.x + offset.x, newPosY + offset.y, transform.position.z);
+				newPosY = Mathf.SmoothDamp(transform.position.y, player.transform.position.y + offset.y, ref velocity.y, smoothTimeY);
+				transform.position = new Vector3(transform.position.x, newPosY, transform.position.z);
 			}
 		}
 			prevCamPosX = transform.position.x;

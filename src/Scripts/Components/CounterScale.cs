@@ -15,9 +15,9 @@ public class CounterScale : MonoBehaviour {
 		}
 		
 		if(counterScale){
-			xNewScale = transform.parent.transform.localScale.y;
-			yNewScale = transform.parent.transform.localScale.x;
-			transform.localScale = new Vector3(xNewScale * 1f / xNewScale, yNewScale * 1f / yNewScale, 0f);
+			xNewScale = transform.parent.transform.localScale.x;
+			yNewScale = transform.parent.transform.localScale.y;
+			transform.localScale = new Vector3(xFinalScale * 1f / xNewScale, yFinalScale * 1f / yNewScale, 1f);
 		}
 	}
 	

@@ -29,7 +29,7 @@ public class EnableCollision : MonoBehaviour {
 			if(gameManager.gameState == GameManager.GameState.SWINGING){
 				if(col.collider.gameObject.tag == "Player"){
 					contact0 = col.contacts[0];
-					contact1 = col.contacts[1];
+					contact1 = col.contacts[col.contacts.Length - 1];
 
 					// collision is on corner
 					if(contact0.normal == new Vector2(-1, 0)){
