@@ -28,7 +28,7 @@ public static class Program {
 	}
 }
 
-// Prints the game's state, score and coins, and what comes next, on each change.
+// Prints the game's state, scores and coins, and what comes next, on each change.
 public class GameReport : MonoBehaviour {
 	public Scene scene;
 	private string lastReport;
