@@ -86,8 +86,7 @@ public class CameraFollow : MonoBehaviour {
 			}
 		}
 		
-		Vector3 thePosition = new Vector3(xPos, yPos, transform.position.z);
-		return thePosition;
+		return new Vector3(xPos, yPos, transform.position.z);
 	}
 
 	public void reset() {

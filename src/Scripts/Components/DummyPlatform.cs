@@ -23,7 +23,6 @@ public class DummyPlatform : MonoBehaviour {
 
 	Vector3 SetRandomPosition(){
 		Vector3 lastPlatformPosition = platformsController.SecondToLastPlatform.GetComponent<Platform>().GetAttachPoint();
-		GameObject g = platformsController.LastPlatform;
 		Vector3 attachPoint = new Vector3(lastPlatformPosition.x + platformsController.LastPlatform.transform.localScale.x, 0f, 0f);
 		
 		xRnd = Random.Range(platformsController.minXDistance , platformsController.maxXDistance);
@@ -32,8 +31,7 @@ public class DummyPlatform : MonoBehaviour {
 		pX = attachPoint.x + (transform.localScale.x / 2) + xRnd;
 		pY = attachPoint.y - platformsController.fixedYDistance - yRnd;
 		
-		Vector3 position = new Vector3(pX, pY, 0);
-		return position;
+		return new Vector3(pX, pY, 0);
 	}
 		
 	public void PlaceAndMove(){

@@ -179,19 +179,15 @@ public class GameManager : VeltenixFlowImplementation {
 			
 			Vector3 attachPoint = platformsController.LastPlatform.GetComponent<Platform>().GetPlayerPosition(0.5f, 1);
 			float delta = Mathf.Abs(player.transform.position.x - attachPoint.x);
-			float power;
 
 			if(delta < 0.8f){
 				delta = 1/delta;
-				power = delta;
 				
 			} else {
 				delta = 1.5f;
-				power = delta;
 			}
 
-			GameObject playerGameObject = player.gameObject;
-			playerGameObject.GetComponent<SmoothMoveTo>().Move(player.transform.position, attachPoint, AttachPlatform, delta, 1);
+			player.GetComponent<SmoothMoveTo>().Move(player.transform.position, attachPoint, AttachPlatform, delta, 1);
 		} else if(newState == GameState.DEAD){
 			cameraShake.StartShake();
 			Audio.instance.playName("character_hit");
