@@ -15,9 +15,9 @@ public class CounterScale : MonoBehaviour {
 		}
 		
 		if(counterScale){
-			xNewScale = transform.parent.transform.localScale.x;
-			yNewScale = transform.parent.transform.localScale.y;
-			transform.localScale = new Vector3(xFinalScale * 1f / xNewScale, yFinalScale * 1f / yNewScale, 1f);
+			xNewScale = transform.parent.localScale.x;
+			yNewScale = transform.parent.localScale.y;
+			transform.localScale = new Vector3(xFinalScale / xNewScale, yFinalScale / yNewScale, 1f);
 		}
 	}
 	

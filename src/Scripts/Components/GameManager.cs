@@ -99,7 +99,7 @@ public class GameManager : VeltenixFlowImplementation {
 
 	void Update () {
 		if(VeltenixFlow.instance.configuration.storeTarget == VeltenixFlowConfiguration.StoreTarget.FRENCH_PREMIUM){
-			if(playing == true){
+			if(playing){
 				if(Input.GetKeyDown(KeyCode.Escape)){
 					Application.Quit();
 				}
@@ -260,8 +260,7 @@ public class GameManager : VeltenixFlowImplementation {
 	}
 	
 	void PlaceMarker(string labelText){
-		Vector3 pos = new Vector3(platformsController.LastPlatform.transform.position.x, platformsController.LastPlatform.transform.position.y + 6f, 0);
-		markers.transform.position = pos;
+		markers.transform.position = new Vector3(platformsController.LastPlatform.transform.position.x, platformsController.LastPlatform.transform.position.y + 6f, 0);
 		markerLabel.text = labelText;
 	}
 	
